@@ -106,6 +106,7 @@ public class RaptorController : MonoBehaviour
         if (Input.GetKeyDown("space"))
         {
             animator.SetBool("isCrouching", true);
+            isCrouching = true;
         }
 
         if (Input.GetKeyUp("space"))
@@ -137,6 +138,7 @@ public class RaptorController : MonoBehaviour
     void doOllie()
     {
         animator.SetBool("isCrouching", false);
+        isCrouching = false;
         if (isGrounded == true)
         {
             roller.AddForce(transform.up * ollieStrength * ollieForce, ForceMode.Impulse);

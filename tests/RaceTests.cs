@@ -47,14 +47,16 @@ public class RaceTests
     [Fact]
     public void OllieThrowsTheBallUpOnlyFromTheGround()
     {
-        Game.Play("50 space");
-        Assert.True(Animated("isCrouching"));
+        Assert.Contains("<0.00, 0.15, 0.00>", Game.Play("50 up space"));
+        Assert.True(Animated("isCrouching") && !Animated("isSkating"));
         Assert.EndsWith("grounded False", Game.Play("10"));
         Assert.True(r.roller.drag == r.airDrag && Noise == 2.5f);
         Game.Play("10 space");
         Game.Play("");
         Assert.Equal(0, r.ollieStrength);
         Assert.EndsWith("grounded True", Game.Play("30"));
+        Game.Play("10 up");
+        Assert.True(r.roller.transform.position.z > 0 && Animated("isSkating"));
     }
 
     [Fact]
