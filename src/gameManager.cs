@@ -19,11 +19,11 @@ public class gameManager : MonoBehaviour
 
     void Update()
     {
+        checkpoint.text = checkpointsHit.ToString() + " / 5";
         // Stops refreshing after the finish so the final time stays on screen.
         if(isFinished != true)
         {
             timer.text = Time.timeSinceLevelLoad.ToString();
-            checkpoint.text = checkpointsHit.ToString() + " / 5";
         }
     }
 

@@ -86,7 +86,7 @@ public class RaceTests
             r.roller.transform.position = new(0, 1, z);
             Game.Play("");
         }
-        Assert.StartsWith("0.12 | 4 / 5 | FINISHED!", Game.Play("245"));
+        Assert.StartsWith("0.12 | 5 / 5 | FINISHED!", Game.Play("245"));
         Assert.False(Engine.quit);
         Game.Play("10");
         Assert.True(Engine.quit);
